@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using System.IO;
 using System.Windows.Forms;
@@ -90,6 +91,14 @@ namespace Telvovel.XBF.Settings
                     _tagGridInfo.Initialize();
             }
  
+        }
+
+        /// <summary>
+        /// The builder's property mappings (property name -> parameter full name) from its layout.
+        /// </summary>
+        public Dictionary<string, string> GetPropertyParamMappings()
+        {
+            return _tagGridInfo.PropertyParamMappings;
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Telvovel.XBF.UI.TagGrid
+namespace Telvovel.XBF.UI.Controls.CustomControls
 {
     internal static class Error
     {

@@ -28,7 +28,7 @@ namespace Telvovel.XBF.UI.TagGrid
 
         /// <summary>
         /// A row that is not an IGridTag leaves the cell untouched. A missing parameter makes the
-        /// cell dark grey and read-only. This method does not call PopulateCell, and binding twice
+        /// cell dark grey and read-only; a bound one is styled by PopulateCell. Binding twice
         /// subscribes twice.
         /// </summary>
         public void BindParameter()
@@ -46,6 +46,7 @@ namespace Telvovel.XBF.UI.TagGrid
                 }
                 this._parameter = parameter;
                 parameter.ParameterChanged += this.ParameterChanged;
+                this.PopulateCell();
             }
         }        
 

@@ -63,12 +63,14 @@ namespace Telvovel.XBF.UI.TagGrid
 
         public override void InitializeEditingControl(int rowIndex, Object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // The base is not called: under Mono it puts its own text box into the grid in place of
+            // the EditType editor.
             DGVEditNumTextBox editControl = this.DataGridView.EditingControl as DGVEditNumTextBox;
             ParamNumTextBoxDGVColumn col = this.OwningColumn as ParamNumTextBoxDGVColumn;
             // Needs the cell to sit in a ParamNumTextBoxDGVColumn with a DGVEditNumTextBox editor,
             // or this dereferences null.
             editControl.AllowDecimal = col.AllowDecimal;
+            editControl.Text = Convert.ToString(initialFormattedValue);
         }
 
 
@@ -192,7 +194,7 @@ namespace Telvovel.XBF.UI.TagGrid
 
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // The base is not called, as in ParamNumTextBoxDGVCell.
             DGVEditUnitNumTextBox editControl = this.DataGridView.EditingControl as DGVEditUnitNumTextBox;
             ParamUnitNumDGVColumn col = this.OwningColumn as ParamUnitNumDGVColumn;
                         

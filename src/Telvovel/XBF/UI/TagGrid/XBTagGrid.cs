@@ -14,15 +14,10 @@ using Unit32;
 
 using Telvovel.XBF;
 using Telvovel.XBF.Data;
-using Telvovel.XBF.Logic;
-using Telvovel.XBF.Reports;
-using Telvovel.XBF.Reports.Calc;
-using Telvovel.XBF.Reports.Performance;
 using Telvovel.XBF.Settings;
 using Telvovel.XBF.UI.Controls.CustomControls;
 using Telvovel.XBF.Utilities;
 using Telvovel.XBF.Utilities.Debug;
-using Telvovel.XBF.Utilities.Types;
 
 namespace Telvovel.XBF.UI.TagGrid {
     /// <summary>
@@ -321,12 +316,12 @@ namespace Telvovel.XBF.UI.TagGrid {
         #region private methods
 
         private IGridTag adaptTagToGrid(ITag tag) {
-            // First() throws InvalidOperationException when no model of the current group matches
-            // the tag's part number. Only RulesTag instances are adapted; any other tag type
-            // yields null.
-            var productInfo = _gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups[GridGroup].Models.Values.Where(m => m.MatchesPartNumber(tag.PartNumber)).First();
+            // A tag that no model of the current group matches, or that is not a RulesTag, is not
+            // shown in this grid and yields null.
+            var productInfo = _gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups[GridGroup].Models.Values.Where(m => m.MatchesPartNumber(tag.PartNumber)).FirstOrDefault();
+            if (productInfo == null) { return null; }
             Dictionary<string, TGI_Column> gridSettings = productInfo.Columns;
-            Dictionary<string, Dictionary<Guid, string>> mappings = _gridInfo.Builders[PDSG].GetPropertyParamMappings();
+            IDictionary<string, string> mappings = _gridInfo.Builders[PDSG].GetPropertyParamMappings();
 
             IGridTag gridTag;
             switch (tag) {

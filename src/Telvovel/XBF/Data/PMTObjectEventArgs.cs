@@ -1,0 +1,10 @@
+using System;
+
+namespace Telvovel.XBF.Data
+{
+    public class PMTObjectRetrievedEventArgs : EventArgs { }
+
+    public class PMTObjectSavedEventArgs : EventArgs { }
+
+    public class PMTObjectUpdatedEventArgs : EventArgs { }
+}

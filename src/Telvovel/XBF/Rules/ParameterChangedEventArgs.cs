@@ -1,0 +1,6 @@
+using System;
+
+namespace Telvovel.XBF.Rules
+{
+    public class ParameterChangedEventArgs : EventArgs { }
+}
