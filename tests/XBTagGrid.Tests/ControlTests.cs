@@ -9,7 +9,7 @@ using Xunit;
 using Telvovel.XBF.Data;
 using Telvovel.XBF.UI.TagGrid;
 
-namespace XBTagGrid.Tests
+namespace Telvovel.XBF.UI.TagGrid.Tests
 {
     public class ControlTests
     {

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Telvovel.XBF.Settings;
 using Telvovel.XBF.UI.TagGrid;
 
-namespace XBTagGrid.Tests
+namespace Telvovel.XBF.UI.TagGrid.Tests
 {
     /// <summary>
     /// The control as a COM host holds it: on a form, initialized through _XBTagGrid10. Disposing it
