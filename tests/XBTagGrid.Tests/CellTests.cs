@@ -29,7 +29,7 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                 Assert.Equal(new object[] { 3d, 2600d, "Basement", false, "Hot Water" },
                     new[] { "fans", "airflow", "notes", "filter", "coil" }.Select(c => (object)tag.GetParamFromColumnKey(c).Value));
                 Assert.Equal(new[] { "Chilled Water", "Direct Expansion", "Hot Water" }, ((DataGridViewComboBoxCell)host.Rows["coil", 0]).Items.Cast<string>());
-                Assert.Equal(TagValidity(host, 0), Telvovel.XBF.Data.TagValidity.Valid);
+                Assert.Equal(Telvovel.XBF.Data.TagValidity.Valid, tag.Status.Valid);
 
                 host.Rows.CurrentCell = host.Rows["fans", 0];
                 KeyPressEventArgs point = new KeyPressEventArgs(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0]);
@@ -125,11 +125,6 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                     .Invoke(host.Rows, new object[] { new DataGridViewCellMouseEventArgs(fans, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
                 Assert.Equal(new[] { fans, fans, fans }, host.Rows.SelectedCells.Cast<DataGridViewCell>().Select(c => c.ColumnIndex));
             }
-        }
-
-        private static Telvovel.XBF.Data.TagValidity TagValidity(HostedGrid host, int row)
-        {
-            return ((IGridTag)host.Rows.Rows[row].DataBoundItem).Status.Valid;
         }
 
         /// <summary>

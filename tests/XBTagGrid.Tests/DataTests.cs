@@ -62,6 +62,7 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
             {
                 host.Click("tsbTagNew");
                 Assert.Equal("AHU-STD", host.Tag("blarg").PartNumber);
+                Assert.Equal("2,000", host.Rows["airflow", 3].FormattedValue);
 
                 host.Select("AHU-1");
                 host.Click("tsbTagCopy");

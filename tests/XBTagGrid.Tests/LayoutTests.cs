@@ -44,8 +44,8 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                 File.WriteAllText(LayoutFile, layout.Replace("controlType=\"checkBox\"", "controlType=\"bogus\""));
                 HostedGrid host = null;
                 string message = HostedGrid.Answering(DialogResult.OK, () => host = new HostedGrid(1, "AHU")).Single();
-                Assert.Equal(0, host.Find<ComboBox>("cboProduct").Items.Count);
-                Assert.Equal(0, host.Find<ComboBox>("cboGridGroups").Items.Count);
+                Assert.Empty(host.Find<ComboBox>("cboProduct").Items);
+                Assert.Empty(host.Find<ComboBox>("cboGridGroups").Items);
                 host.Dispose();
                 Assert.StartsWith("Tag Grid XML Schema Violation: ", message);
                 Assert.Contains("Line = ", message);

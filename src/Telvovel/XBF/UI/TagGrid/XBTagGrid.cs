@@ -1128,6 +1128,8 @@ namespace Telvovel.XBF.UI.TagGrid {
                 gridTag = adaptTagToGrid(tag);
                 if (gridTag == null) { return; }    // Not a visible tag for this grid
                 _gridTags.Add(gridTag);
+                // Mono's grid raises no DataBindingComplete for an added row, so its cells are bound here.
+                bindGridCellsToParameters();
             }
         }
 
