@@ -76,6 +76,11 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                 Assert.Equal(7, host.Names().Count);
                 Assert.Single(HostedGrid.Answering(DialogResult.OK, () => host.Click("tsbTagDelete")));
                 Assert.Equal(new[] { "AHU-1", "AHU-2", "AHU-3", "blarg", "AHU-1 Copy(2)" }, host.Names());
+
+                // The Large group's models match no new tag's part number: the tag is made but not shown.
+                host.Find<ComboBox>("cboGridGroups").SelectedIndex = 1;
+                host.Click("tsbTagNew");
+                Assert.Equal(new[] { "AHU-L1" }, host.Names());
             }
         }
 
