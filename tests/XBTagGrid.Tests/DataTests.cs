@@ -82,6 +82,15 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                 host.Click("tsbTagNew");
                 Assert.Equal(new[] { "AHU-L1" }, host.Names());
             }
+
+            // A tag made before a group is chosen shows once one is; another project's new tag stays out.
+            using (HostedGrid host = new HostedGrid(1, "AHU"))
+            {
+                host.Click("tsbTagNew");
+                host.Find<ComboBox>("cboGridGroups").SelectedIndex = 0;
+                Repository.Instance.TagNewToBuilder("AHU", 2, "AHU-12", "snid");
+                Assert.Equal(new[] { "AHU-1", "AHU-2", "AHU-3", "blarg" }, host.Names());
+            }
         }
 
         [Fact]

@@ -36,7 +36,7 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
         }
 
         [Fact]
-        public void A_layout_file_that_breaks_the_schema_or_is_missing_is_reported_and_the_combos_stay_empty()
+        public void A_layout_file_that_breaks_the_schema_or_is_missing_or_a_builder_it_lacks_is_reported_and_the_combos_stay_empty()
         {
             string layout = File.ReadAllText(LayoutFile);
             try
@@ -54,6 +54,18 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                 message = HostedGrid.Answering(DialogResult.OK, () => host = new HostedGrid(1, "AHU")).Single();
                 host.Dispose();
                 Assert.Contains("can not be found", message);
+
+                // A builder that the grid info lacks, given by the host or cleared by it, is reported the same way.
+                File.WriteAllText(LayoutFile, layout);
+                message = HostedGrid.Answering(DialogResult.OK, () => host = new HostedGrid(1, "XYZ")).Single();
+                Assert.Empty(host.Find<ComboBox>("cboProduct").Items);
+                Assert.Contains("not present", message);
+                host.Dispose();
+                host = new HostedGrid(1, "AHU", 0);
+                HostedGrid.Answering(DialogResult.OK, () => host.Control.PDSG = "");
+                Assert.Empty(host.Find<ComboBox>("cboGridGroups").Items);
+                Assert.Empty(host.Rows.Rows);
+                host.Dispose();
             }
             finally
             {

@@ -530,7 +530,7 @@ namespace Telvovel.XBF.UI.TagGrid {
             if (!IsPDSGSelectable) { return; }
 
             if (_gridInfo.IsInitialized) {
-                this.cboPDSG.DataSource = _gridInfo.Builders.Values.ToList();
+                this.cboPDSG.DataSource = _gridInfo.Builders.Values.OrderBy(b => b.Name).ToList();
                 this.cboPDSG.DisplayMember = "Name";
                 this.cboPDSG.ValueMember = "PDSG";
 
@@ -552,7 +552,7 @@ namespace Telvovel.XBF.UI.TagGrid {
 
             this.cboProduct.DataSource = null;
 
-            if (_gridInfo.IsInitialized  &&
+            if (_gridInfo.IsInitialized  && _gridInfo.Builders.ContainsKey(PDSG) &&
                 _gridInfo.Builders[PDSG].IsTagGridInfoInitialized) {
                 this.cboProduct.DataSource = _gridInfo.Builders[PDSG].TagGridInfo.Products.Values.OrderBy(prod => prod.Order).ToList();
                 this.cboProduct.DisplayMember = "displayName";
@@ -605,7 +605,7 @@ namespace Telvovel.XBF.UI.TagGrid {
 
             this.cboGridGroups.DataSource = null;
 
-            if (!_gridInfo.IsInitialized || !_gridInfo.Builders[PDSG].IsTagGridInfoInitialized) {
+            if (!_gridInfo.IsInitialized || !_gridInfo.Builders.ContainsKey(PDSG) || !_gridInfo.Builders[PDSG].IsTagGridInfoInitialized) {
                 return;
             }
 
@@ -658,6 +658,7 @@ namespace Telvovel.XBF.UI.TagGrid {
                         !_gridInfo.Builders[PDSG].TagGridInfo.Products.ContainsKey(Product) ||
                         !_gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups.ContainsKey(GridGroup)) {
                         Telvovel.XBF.UI.Controls.CustomControls.Error.ShowMessage("Unable to find Tag Group '" + GridGroup + "' info for Builder '" + PDSG + "'.");
+                        return;
                     }
 
                     var pnSet = _gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups[GridGroup].PNFilters;
@@ -1116,6 +1117,7 @@ namespace Telvovel.XBF.UI.TagGrid {
         #region Event Handlers
 
         /// <summary>
+        /// A tag of another project or builder, or one added while no group is shown, is ignored.
         /// A tag already present in _gridTags is not added again. A null adapter result means this
         /// grid does not display that tag type.
         /// </summary>
@@ -1123,6 +1125,7 @@ namespace Telvovel.XBF.UI.TagGrid {
             if (_isPopulatingGrid) { return; }
 
             ITag tag = args.Tag;
+            if (tag.Project.ID != ProjectID || tag.PDSG != PDSG || GridGroup == string.Empty) { return; }
             IGridTag gridTag = getGridTag(args.Tag);
             if (gridTag == null) {
                 gridTag = adaptTagToGrid(tag);
@@ -1728,7 +1731,6 @@ namespace Telvovel.XBF.UI.TagGrid {
             this.cboPDSG.MaxDropDownItems = 20;
             this.cboPDSG.Name = "cboPDSG";
             this.cboPDSG.Size = new System.Drawing.Size(120, 21);
-            this.cboPDSG.Sorted = true;
             this.cboPDSG.TabIndex = 20;
             this.cboPDSG.SelectedValueChanged += new System.EventHandler(this.cboPDSG_SelectedValueChanged);
             // 
