@@ -83,9 +83,13 @@ namespace Telvovel.XBF.UI.TagGrid.Tests
                 Assert.Equal(new[] { "AHU-L1" }, host.Names());
             }
 
-            // A tag made before a group is chosen shows once one is; another project's new tag stays out.
-            using (HostedGrid host = new HostedGrid(1, "AHU"))
+            // New Tag makes nothing before a project and builder are chosen; a tag made before a group is
+            // chosen shows once one is; another project's new tag stays out.
+            using (HostedGrid host = new HostedGrid())
             {
+                host.Click("tsbTagNew");
+                host.Control.ProjectID = 1;
+                host.Control.PDSG = "AHU";
                 host.Click("tsbTagNew");
                 host.Find<ComboBox>("cboGridGroups").SelectedIndex = 0;
                 Repository.Instance.TagNewToBuilder("AHU", 2, "AHU-12", "snid");

@@ -948,6 +948,9 @@ namespace Telvovel.XBF.UI.TagGrid {
         }
 
         private void tagNew() {
+            // No tag is made until a project and a builder are chosen.
+            if (ProjectID == 0 || PDSG == string.Empty) { return; }
+
             commitGridEdits();
 
             using (new DebugTimer("Tag New")) {
