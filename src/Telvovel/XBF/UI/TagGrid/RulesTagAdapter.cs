@@ -79,7 +79,7 @@ namespace Telvovel.XBF.UI.TagGrid
 
         }
 
-        public void Dispose() { ((XBF.XBObject)_rulesTag).Dispose(); }
+        public void Dispose() { _rulesTag.Dispose(); }
 
         /// <summary>
         /// All Col properties follow the same pattern. Reads of unmapped columns return "" rather
@@ -534,7 +534,7 @@ namespace Telvovel.XBF.UI.TagGrid
                         while (!unique);
                     }
 
-                    ((Telvovel.XBF.Data.Tag)this._rulesTag).Project.TagCopy((XBF.Data.ITag)this._rulesTag, newName, refreshTagsInTree);
+                    this._rulesTag.Project.TagCopy(this._rulesTag, newName, refreshTagsInTree);
                 }
                 finally
                 {
@@ -553,7 +553,7 @@ namespace Telvovel.XBF.UI.TagGrid
                 _isTagEventInProgress = true;
                 try
                 {
-                    ((Telvovel.XBF.Data.Tag)this._rulesTag).Project.TagDelete(this._rulesTag);
+                    this._rulesTag.Project.TagDelete(this._rulesTag);
                 }
                 finally
                 {

@@ -172,8 +172,8 @@ namespace Telvovel.XBF.UI.TagGrid
 
             if (this.IsParameterBound) {
 
-                double min = Parameter.Constraints.GetMin((byte)1);
-                double max = Parameter.Constraints.GetMax((byte)1);
+                double min = Parameter.Constraints.GetMin(1);
+                double max = Parameter.Constraints.GetMax(1);
 
                 double val =  Parameter.Value;                
                 ParamUnitNumDGVColumn col = this.OwningColumn as ParamUnitNumDGVColumn;
@@ -201,7 +201,7 @@ namespace Telvovel.XBF.UI.TagGrid
             // The editor gets the same index-1 limits as the tooltip, plus the current value as a
             // decimal. Unbound cells are made read-only by PopulateCell, so editing only starts
             // with a parameter present.
-            editControl.Initialize(Repository.Instance.Info.UnitOfMeasure, col.UnitType, col.FormatEnglish, col.FormatMetric, _parameter.Constraints.GetMin((byte)1), _parameter.Constraints.GetMax((byte)1), _parameter.GetValueAsDecimal());
+            editControl.Initialize(Repository.Instance.Info.UnitOfMeasure, col.UnitType, col.FormatEnglish, col.FormatMetric, _parameter.Constraints.GetMin(1), _parameter.Constraints.GetMax(1), _parameter.GetValueAsDecimal());
         }
 
         public override void DetachEditingControl()
