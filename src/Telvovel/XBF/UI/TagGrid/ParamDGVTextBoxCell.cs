@@ -92,9 +92,8 @@ namespace Telvovel.XBF.UI.TagGrid
         protected override void OnEnter(int rowIndex, bool throughMouseClick)
         {
             base.OnEnter(rowIndex, throughMouseClick);
-            DataGridView dgv = this.DataGridView;
             // Entering the cell starts editing at once with the text selected.
-            dgv.BeginEdit(true);
+            this.DataGridView.BeginEdit(true);
         }
 
         protected override void OnDataGridViewChanged()

@@ -97,8 +97,7 @@ namespace Telvovel.XBF.UI.TagGrid
         protected override void OnEnter(int rowIndex, bool throughMouseClick)
         {
             base.OnEnter(rowIndex, throughMouseClick);
-            DataGridView dgv = this.DataGridView;
-            dgv.BeginEdit(true);
+            this.DataGridView.BeginEdit(true);
         }
     }
 
@@ -175,7 +174,6 @@ namespace Telvovel.XBF.UI.TagGrid
                 double min = Parameter.Constraints.GetMin(1);
                 double max = Parameter.Constraints.GetMax(1);
 
-                double val =  Parameter.Value;                
                 ParamUnitNumDGVColumn col = this.OwningColumn as ParamUnitNumDGVColumn;
 
                 Unit32.UnitOfMeasure source = Repository.Instance.Info.UnitOfMeasure;  
@@ -222,8 +220,7 @@ namespace Telvovel.XBF.UI.TagGrid
         protected override void OnEnter(int rowIndex, bool throughMouseClick)
         {
             base.OnEnter(rowIndex, throughMouseClick);
-            DataGridView dgv = this.DataGridView;
-            dgv.BeginEdit(true);
+            this.DataGridView.BeginEdit(true);
         }
 
         public bool IsParameterBound

@@ -120,8 +120,7 @@ namespace Telvovel.XBF.UI.TagGrid {
 
                 List<IGridTag> activeGridTags = new List<IGridTag>();
                 foreach (int index in indexes) {
-                    IGridTag gt = getGridTag(index);
-                    activeGridTags.Add(gt);
+                    activeGridTags.Add(getGridTag(index));
                 }
                 return activeGridTags;
             }
@@ -471,8 +470,7 @@ namespace Telvovel.XBF.UI.TagGrid {
                 throw new ArgumentOutOfRangeException("rowIndex", string.Format("Row index {0} does not exist.", rowIndex)); 
             }
 
-            IGridTag retVal = this.dgvTags.Rows[rowIndex].DataBoundItem as IGridTag;
-            return retVal;
+            return this.dgvTags.Rows[rowIndex].DataBoundItem as IGridTag;
         }
 
         private IGridTag getGridTag(DataGridViewRow row) {
@@ -480,8 +478,7 @@ namespace Telvovel.XBF.UI.TagGrid {
                 throw new ArgumentNullException("row");
             }
 
-            IGridTag retVal = row.DataBoundItem as IGridTag;
-            return retVal;
+            return row.DataBoundItem as IGridTag;
         }
 
         /// <summary>
@@ -494,8 +491,7 @@ namespace Telvovel.XBF.UI.TagGrid {
                 _gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups[GridGroup].Models.Values.Any(model => model.MatchesPartNumber(tag.PartNumber)) == false) {
                 return null;
             }
-            var retVal = _gridTags.Where(gt => gt.Key == tag.Key).FirstOrDefault();
-            return retVal;
+            return _gridTags.Where(gt => gt.Key == tag.Key).FirstOrDefault();
         }
 
         private void openTagInDetailedView() {
@@ -708,10 +704,9 @@ namespace Telvovel.XBF.UI.TagGrid {
 
             using (new DebugTimer("Save Project")) {
                 using (new WaitCursor()) {
-                    int i = ProjectID;
-                    if (i <= 0) { return; }
+                    if (ProjectID <= 0) { return; }
 
-                    IProject p = Repository.Instance.Projects[Project.GetKey(i)];
+                    IProject p = Repository.Instance.Projects[Project.GetKey(ProjectID)];
 
                     _status.SetStatusMessage(string.Format("Saving all tags in project:  {0}", p.Name));
                     try {
@@ -846,8 +841,7 @@ namespace Telvovel.XBF.UI.TagGrid {
         }
 
         private void tagCalculate(int rowIndex) {
-            IGridTag gt = getGridTag(rowIndex);
-            tagCalculate(gt);
+            tagCalculate(getGridTag(rowIndex));
         }
 
         private void tagCalculate(IGridTag tag) {
@@ -905,7 +899,7 @@ namespace Telvovel.XBF.UI.TagGrid {
                             // Only the final tag of the selection is passed true. ActiveGridTags
                             // yields one entry per row, so the reference comparison matches
                             // exactly once.
-                            gt.Copy(gt == gts.Last() ? true : false);
+                            gt.Copy(gt == gts.Last());
                         } catch (Exception ex) {
                             Telvovel.XBF.UI.Controls.CustomControls.Error.ShowMessage(ex, string.Format("An error occurred copying tag '{0}'.", gt.Name));
                         }
@@ -987,8 +981,7 @@ namespace Telvovel.XBF.UI.TagGrid {
         }
 
         private void tagValidate(int rowIndex, bool runCalculations) {
-            IGridTag gt = getGridTag(rowIndex);
-            tagValidate(gt, runCalculations);
+            tagValidate(getGridTag(rowIndex), runCalculations);
         }
 
         private void tagValidate(IGridTag tag, bool runCalculations) {
@@ -1103,8 +1096,7 @@ namespace Telvovel.XBF.UI.TagGrid {
                         try {
                             // Text that cannot convert to the cell's value type beeps and leaves
                             // the cell unchanged. The remaining cells are still pasted.
-                            object o = Convert.ChangeType(text, c.ValueType);
-                            c.Value = o;
+                            c.Value = Convert.ChangeType(text, c.ValueType);
                         } catch (Exception) { Console.Beep(); }
                     }
                 }
@@ -1235,8 +1227,7 @@ namespace Telvovel.XBF.UI.TagGrid {
             _isCellValueChanging = true;
             try {
                 if (this._autoValidate) {
-                    bool doCalcs = this._autoCalculate;
-                    tagValidate(e.RowIndex, doCalcs);
+                    tagValidate(e.RowIndex, this._autoCalculate);
                 } else if (_autoCalculate) {
                     tagCalculate(e.RowIndex);
                 }
@@ -1333,14 +1324,12 @@ namespace Telvovel.XBF.UI.TagGrid {
 
         private void tsbTagValidate_Click(object sender, EventArgs e) {
             bool validateSelectedOnly = true;
-            bool doCalcs = this._autoCalculate;
-            tagValidate(validateSelectedOnly, doCalcs);
+            tagValidate(validateSelectedOnly, this._autoCalculate);
         }
 
         private void tsbTagValidateAll_Click(object sender, EventArgs e) {
             bool validateSelectedOnly = false;
-            bool doCalcs = this._autoCalculate;
-            tagValidate(validateSelectedOnly, doCalcs);
+            tagValidate(validateSelectedOnly, this._autoCalculate);
         }
 
         private void tsbValueCopy_Click(object sender, EventArgs e) {
