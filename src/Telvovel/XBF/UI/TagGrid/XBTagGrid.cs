@@ -317,9 +317,9 @@ namespace Telvovel.XBF.UI.TagGrid {
         private IGridTag adaptTagToGrid(ITag tag) {
             // A tag that no model of the current group matches, or that is not a RulesTag, is not
             // shown in this grid and yields null.
-            var productInfo = _gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups[GridGroup].Models.Values.Where(m => m.MatchesPartNumber(tag.PartNumber)).FirstOrDefault();
-            if (productInfo == null) { return null; }
-            Dictionary<string, TGI_Column> gridSettings = productInfo.Columns;
+            var model = _gridInfo.Builders[PDSG].TagGridInfo.Products[Product].GridGroups[GridGroup].Models.Values.Where(m => m.MatchesPartNumber(tag.PartNumber)).FirstOrDefault();
+            if (model == null) { return null; }
+            Dictionary<string, TGI_Column> gridSettings = model.Columns;
             IDictionary<string, string> mappings = _gridInfo.Builders[PDSG].GetPropertyParamMappings();
 
             IGridTag gridTag;
@@ -1035,9 +1035,9 @@ namespace Telvovel.XBF.UI.TagGrid {
 
         private void unbindGridCellsFromParameters() {
             foreach (DataGridViewRow r in dgvTags.Rows) {
-                foreach(IParamBindableCell c in from DataGridViewCell blah in r.Cells
-                                              where blah is IParamBindableCell
-                                              let c = blah as IParamBindableCell
+                foreach(IParamBindableCell c in from DataGridViewCell cell in r.Cells
+                                              where cell is IParamBindableCell
+                                              let c = cell as IParamBindableCell
                                               where c.IsParameterBound
                                               select c) {
                     try {
