@@ -258,7 +258,7 @@ namespace Telvovel.XBF.Settings
             {
                 int n;
                 return this._propertyName != null && this._propertyName.StartsWith("Col", StringComparison.Ordinal) &&
-                    int.TryParse(this._propertyName.Substring(3), out n) && n >= 1 && n <= 50 && this._propertyName == "Col" + n;
+                    int.TryParse(this._propertyName.Substring(3), out n) && n >= 1 && n <= UI.TagGrid.RulesTagAdapter.MaxNumDynamicColumns && this._propertyName == "Col" + n;
             }
         }
 
