@@ -272,7 +272,7 @@ namespace Telvovel.XBF.UI.TagGrid {
         /// which repopulate their combos.
         /// </summary>
         public void Initialize(bool isProjectSelectable = false, bool isPDSGSelectable = false) {
-            using (WaitCursor cr = new WaitCursor()) {
+            using (new WaitCursor()) {
 
                 if (!IsInitialized) {
 
@@ -355,7 +355,7 @@ namespace Telvovel.XBF.UI.TagGrid {
             if (this.dgvTags.IsCurrentCellInEditMode) {
                 _isCommittingGridEdit = true;
                 try {
-                    using(WaitCursor cr = new WaitCursor()) {
+                    using(new WaitCursor()) {
                         this._status.SetStatusMessage("Committing tag edit.");
                         // EndEdit commits the value and leaves edit mode. CommitEdit pushes the
                         // value to the data source but keeps the editing control open.
